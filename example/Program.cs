@@ -69,6 +69,6 @@ static string Texts(List<Text> texts)
 
 static string Active(IList<GameObject> gameObjects)
 {
-    var active = gameObjects.Where(o => o.activeSelf).Select(o => gameObjects.IndexOf(o).ToString());
+    var active = Enumerable.Range(0, gameObjects.Count).Where(x => gameObjects[x].activeSelf);
     return active.Any() ? string.Join(" ", active) : "-";
 }

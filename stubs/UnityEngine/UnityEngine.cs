@@ -129,7 +129,7 @@ namespace UnityEngine
     public static class Engine
     {
         public static Action[] scenes;
-        public static long time;
+        internal static long time;
         internal static int active = -1, pending = -1;
         internal static readonly List<GameObject> objects = new List<GameObject>();
         internal static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
