@@ -110,6 +110,7 @@ public class GameTests
         Assert.Equal(1, Played("access granted"));
         Assert.Equal(1, uiManager.transmitted.alpha);
         Assert.Single(Active(uiManager.heroBots));
+        Type(new[] { 1, 2, 3, 4 });
         Engine.Run(2);
         Assert.Equal(0, uiManager.transmitted.alpha);
         Assert.Empty(Active(uiManager.heroBots));
@@ -117,12 +118,15 @@ public class GameTests
         Engine.Run(2);
         Assert.Equal(new[] { sceneTransitionManager.number }, Active(sceneTransitionManager.scenarioHolder));
         Assert.Equal(4, Code.Count);
+        Type(new[] { 5 });
+        Assert.Equal("5 0 0 0", Texts(Find<PlayerInputManager>().inputDisplay));
     }
 
     [Fact]
     public void TheTimerCountsDownAndTakesALifeAtZero()
     {
         var sceneTransitionManager = Find<SceneTransitionManager>();
+        Type(new[] { 1, 2 });
         Engine.Run(1);
         Assert.Equal("59", Find<TimeManager>().timeUI.text);
         Engine.Run(59);
@@ -132,6 +136,7 @@ public class GameTests
         Engine.Run(2);
         Assert.Single(Active(sceneTransitionManager.scenarioHolder));
         Assert.Equal("60", Find<TimeManager>().timeUI.text);
+        Assert.Equal("0 0 0 0", Texts(Find<PlayerInputManager>().inputDisplay));
     }
 
     [Fact]

@@ -37,6 +37,9 @@ public class PlayerInputManager : MonoBehaviour
             randomizer.StartAtNumber(3);
         }
         uiManager.SetHints();
+        channelInput.Clear();
+        ClearDisplayInput();
+        entryCounter = 0;
     }
 
     public void InitializeBtns(int x)
@@ -67,7 +70,7 @@ public class PlayerInputManager : MonoBehaviour
 
         if (channelInput.Count == 4)
         {
-            for (int x = 0; x < randomizer.frequencyChannels.Capacity; x++)
+            for (int x = 0; x < randomizer.frequencyChannels.Count; x++)
             {
                 if (channelInput[x] == randomizer.frequencyChannels[x])
                 {
