@@ -22,7 +22,6 @@ public class Randomizer
 
     int RandomizeNumber()
     {
-        int x = Random.Range(1, 10);
-        return x;
+        return Random.Range(1, 10);
     }
 }

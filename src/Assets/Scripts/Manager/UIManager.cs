@@ -87,8 +87,7 @@ public class UIManager : MonoBehaviour
 
     int randomNumber()
     {
-        int x = Random.Range(1, 5);
-        return x;
+        return Random.Range(1, 5);
     }
 
     public void DisplayHint(int x)
