@@ -87,7 +87,7 @@ public class PlayerInputManager : MonoBehaviour
     {
         for (int x = 0; x < inputDisplay.Capacity; x++)
         {
-            inputDisplay[x].text = 0.ToString("0");
+            inputDisplay[x].text = "0";
         }
     }
 
